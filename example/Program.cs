@@ -30,7 +30,7 @@ if (Option("collab") is string collab) Everest.Register(new CollabModule(new Ver
 if (Option("variants") is string variants) {
     Everest.Register(new ExtendedVariantsModule(new Version(variants)));
     ExtendedVariantsModule.Instance.TriggerManager.SetVariantValue(ExtendedVariantsModule.Variant.Stamina,
-        int.Parse(Option("variant-stamina", "110")));
+        float.Parse(Option("variant-stamina", "110")));
 }
 Everest.Register(new NorveTraModule());
 Console.WriteLine($"CollabUtils2 loaded: {NorveTraModule.collabUtilsLoaded}; ExtendedVariantMode loaded: {NorveTraModule.extendedVariantsLoaded}");

@@ -1,5 +1,6 @@
 // Small working replacement for the optional mod ExtendedVariantMode, written from this mod's calls:
-// its module and the current value of a variant. It is not the real mod.
+// its module and the current value of a variant, which the caller truncates to an int. It is not
+// the real mod.
 using System;
 using System.Collections.Generic;
 
@@ -7,13 +8,13 @@ namespace ExtendedVariants.Module {
     using Celeste.Mod;
 
     public class TriggerManager {
-        private readonly Dictionary<ExtendedVariantsModule.Variant, int> values = new() {
+        private readonly Dictionary<ExtendedVariantsModule.Variant, float> values = new() {
             [ExtendedVariantsModule.Variant.Stamina] = 110
         };
 
-        public int GetCurrentVariantValue(ExtendedVariantsModule.Variant variant) => values[variant];
+        public float GetCurrentVariantValue(ExtendedVariantsModule.Variant variant) => values[variant];
 
-        public void SetVariantValue(ExtendedVariantsModule.Variant variant, int value) => values[variant] = value;
+        public void SetVariantValue(ExtendedVariantsModule.Variant variant, float value) => values[variant] = value;
     }
 
     public class ExtendedVariantsModule : EverestModule {
